@@ -24,3 +24,22 @@ public interface IInputBinding
 {
 	void PollBinding();
 }
+
+namespace InputEvents
+{
+	public class InputEvent : StorybookEventsNS.IPage
+	{
+	}
+
+	/// <summary>
+	/// A bound key reached its state; BindKey is the name it was bound under
+	/// </summary>
+	public class KeyInputEvent : InputEvent
+	{
+		public KeyInputEvent(string bindKey)
+		{
+			BindKey = bindKey;
+		}
+		public string BindKey { get; private set; }
+	}
+}

@@ -10,6 +10,8 @@
 using UnityEngine;
 using StorybookEventsNS;
 using FSMLibraryNS;
+using System;
+using System.Collections.Generic;
 
 namespace FSMLibraryNS
 {
@@ -34,6 +36,11 @@ namespace FSMLibraryNS
 	/// </summary>
 	public interface IState
 	{
+		/// <summary>
+		/// Kept by the machine that runs the state
+		/// </summary>
+		RunningState RunningState { get; set; }
+
 		/// <summary>
 		/// Called immediately upon the state's creation, prior to its entrance
 		/// </summary>
@@ -119,4 +126,90 @@ namespace FSMLibraryNS
 		/// </summary>
         void Destroy();
     }
+
+	/// <summary>
+	/// One state machine a chapter, made on first request: a stack of states, the top one runs
+	/// </summary>
+	public class FSMLibrary
+	{
+		static private Dictionary<int, FSMLibrary> _Machines = new Dictionary<int, FSMLibrary>();
+
+		private Stack<IState> _States = new Stack<IState>();
+
+		static public FSMLibrary Chapter(int nID)
+		{
+			if (!_Machines.ContainsKey(nID))
+			{
+				_Machines.Add(nID, new FSMLibrary());
+			}
+			return _Machines[nID];
+		}
+
+		// exits and destroys the whole stack, then creates the new state
+		public void ChangeState(Type state, params System.Object[] _PassthroughObjects)
+		{
+			Clear();
+			Create(state, _PassthroughObjects);
+		}
+
+		// pauses the state in control and creates the new one above it
+		public void PushState(Type state, params System.Object[] _PassthroughObjects)
+		{
+			if (_States.Count > 0)
+			{
+				_States.Peek().RunningState = RunningState.Paused;
+				_States.Peek().OnPause();
+			}
+			Create(state, _PassthroughObjects);
+		}
+
+		// exits and destroys the state in control and resumes the one below
+		public void PopState()
+		{
+			IState state = _States.Pop();
+			state.RunningState = RunningState.Suspended;
+			state.OnExit();
+			state.OnDestroy();
+
+			if (_States.Count > 0)
+			{
+				_States.Peek().RunningState = RunningState.Running;
+				_States.Peek().OnResume();
+			}
+		}
+
+		public void Clear()
+		{
+			while (_States.Count > 0)
+				PopState();
+		}
+
+		// called by the game loop
+		public void Update()
+		{
+			IState state = _States.Count > 0 ? _States.Peek() : null;
+
+			if (IsRunning(state))
+				state.PriorityUpdate();
+			if (IsRunning(state))
+				state.Update();
+			if (IsRunning(state))
+				state.LateUpdate();
+		}
+
+		private bool IsRunning(IState state)
+		{
+			return _States.Count > 0 && _States.Peek() == state && state.RunningState == RunningState.Running;
+		}
+
+		private void Create(Type type, System.Object[] _PassthroughObjects)
+		{
+			IState state = (IState)Activator.CreateInstance(type);
+			state.OnCreate();
+			state.RetrievePassthrough(_PassthroughObjects);
+			_States.Push(state);
+			state.RunningState = RunningState.Running;
+			state.OnEnter();
+		}
+	}
 }
