@@ -58,7 +58,7 @@ namespace StorybookEventsNS
             {
                 foreach (KeyValuePair<Type, Action<IPage>> reader in _Readers.ToArray())
                 {
-                    if (reader.Key.IsInstanceOfType(page) && _Readers.Contains(reader))
+                    if (reader.Key.IsInstanceOfType(page))
                         reader.Value(page);
                 }
             }
