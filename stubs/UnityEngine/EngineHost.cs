@@ -53,9 +53,17 @@ namespace UnityEngine
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject clone = CloneTree(original, null, map);
             clone.name = original.name + "(Clone)";
-            Func<object, object> remap = null;
-            remap = value => value != null && map.ContainsKey(value) ? map[value] : value is IList && !value.GetType().IsArray
-                ? ((IEnumerable)value).Cast<object>().Select(remap).Aggregate((IList)Activator.CreateInstance(value.GetType()), (copy, item) => { copy.Add(item); return copy; }) : value;
+            object remap(object value)
+            {
+                if (value != null && map.ContainsKey(value))
+                    return map[value];
+                if (!(value is IList) || value.GetType().IsArray)
+                    return value;
+                IList copy = (IList)Activator.CreateInstance(value.GetType());
+                foreach (object item in (IList)value)
+                    copy.Add(remap(item));
+                return copy;
+            }
             foreach (KeyValuePair<object, object> pair in map.Where(p => p.Key is Component))
             {
                 for (Type type = pair.Key.GetType(); type != typeof(Component); type = type.BaseType)
