@@ -35,6 +35,7 @@ public class BlackFader : MonoBehaviour
 	void OnDestroy()
 	{
 		StoryBook.Chapter(FadeHash).Unsubscribe<FadeEvent>(Fade);
+		InCoroutene = false;
 	}
 	void Fade(IPage page)
 	{

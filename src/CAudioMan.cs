@@ -39,6 +39,5 @@ public class CAudioMan : MonoBehaviour
     {
         m_Source.clip = m_Win;
         m_Source.Play();
-        m_Source.Stop();
     }
 }

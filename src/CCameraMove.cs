@@ -50,7 +50,7 @@ public class CCameraMove : MonoBehaviour
 
     public void SetSpeed(float OneTickSpeed)
     {
-        m_fSpeed = m_fSETSPEED;
+        m_fSpeed = OneTickSpeed;
     }
 
     public void DoMath()

@@ -55,6 +55,11 @@ public class SplashScreenState : BaseState
         base.OnExit();
 
         _SplashScreen.gameObject.SetActive(false);
+
+        foreach (Image img in _SplashImages)
+        {
+            img.DOKill();
+        }
     }
 
     private void FadeNextImage()

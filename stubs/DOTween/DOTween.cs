@@ -1,6 +1,6 @@
 /*
  * Stands in for DOTween: fades and colour tweens over frame time (0 sets at once), then
- * OnComplete; a hidden behaviour advances them.
+ * OnComplete, unless killed first; a hidden behaviour advances them.
  */
 using System;
 using System.Collections.Generic;
@@ -15,12 +15,14 @@ namespace DG.Tweening
     {
         static List<Tween> s_Tweens = new List<Tween>();
         static TweenRunner s_Runner;
+        object m_Target;
         Action<float> m_Apply;
         float m_fDuration, m_fElapsed;
         TweenCallback m_OnComplete;
 
-        internal Tween(float fDuration, Action<float> apply)
+        internal Tween(object target, float fDuration, Action<float> apply)
         {
+            m_Target = target;
             m_fDuration = fDuration;
             m_Apply = apply;
             if (fDuration <= 0)
@@ -31,6 +33,8 @@ namespace DG.Tweening
         }
 
         public Tween OnComplete(TweenCallback action) { m_OnComplete = action; return this; }
+
+        internal static void Kill(object target) { s_Tweens.RemoveAll(tween => tween.m_Target == target); }
 
         internal static void Advance()
         {
@@ -61,13 +65,15 @@ namespace DG.Tweening
         public static Tween DOColor(this Graphic target, Color endValue, float duration)
         {
             Color from = target.color;
-            return new Tween(duration, t => target.color = Color.Lerp(from, endValue, t));
+            return new Tween(target, duration, t => target.color = Color.Lerp(from, endValue, t));
         }
 
         public static Tween DOFade(this CanvasGroup target, float endValue, float duration)
         {
             float fFrom = target.alpha;
-            return new Tween(duration, t => target.alpha = fFrom + (endValue - fFrom) * t);
+            return new Tween(target, duration, t => target.alpha = fFrom + (endValue - fFrom) * t);
         }
+
+        public static void DOKill(this Component target) { Tween.Kill(target); }
     }
 }

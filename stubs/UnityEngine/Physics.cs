@@ -104,11 +104,10 @@ namespace UnityEngine
     {
         public AudioClip clip;
 
-        // from Play until Stop: blank clips have no length
+        // from Play on: blank clips have no length
         public bool isPlaying { get; private set; }
 
         public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
     }
 
     public class Animator : Behaviour
