@@ -67,7 +67,7 @@ namespace StorybookEventsNS
 		{
 			// Example: Chapter("BlackFader") returns the same chapter as
 			// Chapter(BlackFader.FadeHash), because FadeHash is computed from that same string.
-			return Instance.GetChapter(szID.GetHashCode());; 
+			return Instance.GetChapter(szID.GetHashCode());
 		}
 
 
