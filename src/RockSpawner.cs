@@ -87,9 +87,9 @@ public class RockSpawner : MonoBehaviour
         float tiltDir = Random.Range(-100.0f, 100.0f);
         force += new Vector3(0, 0, tiltDir);
 
-        GameObject noodle = Instantiate(RockPrefab, pos, Quaternion.identity) as GameObject;
+        GameObject rock = Instantiate(RockPrefab, pos, Quaternion.identity);
 
-        Rigidbody body = noodle.GetComponent<Rigidbody>();
+        Rigidbody body = rock.GetComponent<Rigidbody>();
         body.AddForce(force, ForceMode.Impulse);
     }
 }
