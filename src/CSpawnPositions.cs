@@ -24,7 +24,7 @@ public class CSpawnPositions : MonoBehaviour
 
         for (int i = 0; i < PlayerCount; ++i)
         {
-            spawns[i] = right + ((left - right) * ((float)(i + 1) / ((float)PlayerCount + 1)));
+            spawns[i] = right + ((left - right) * ((float)(i + 1) / (PlayerCount + 1)));
         }
 
         return spawns;
