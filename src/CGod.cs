@@ -38,7 +38,6 @@ public class CGod : MonoBehaviour
             Ray _MouseRay = Camera.main.ScreenPointToRay(Input.mousePosition);
 
             RaycastHit hit;
-            hit = new RaycastHit();
 
             if (Physics.Raycast(_MouseRay, out hit))
             {
