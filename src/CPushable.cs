@@ -27,22 +27,22 @@ public class CPushable : MonoBehaviour
         HandleMovement();
     }
 
-    public virtual void Pushed(Vector3 m_Location, float strength)
+    public virtual void Pushed(Vector3 location, float strength)
     {
         //do not take out this code, it is important for knowing how to push physics object
 
         //Get the magnitude relative to the object
         //vector2 = object1 - object2
 
-        m_Location.y = transform.position.y;
+        location.y = transform.position.y;
 
-        Vector3 m_MagnitudeY = transform.position - m_Location;
+        Vector3 push = transform.position - location;
 
-        m_MagnitudeY.Normalize();
+        push.Normalize();
 
-        m_MagnitudeY = m_MagnitudeY * (strength * 100.0f);
+        push = push * (strength * 100.0f);
 
-        RigidBod.AddForce(m_MagnitudeY, ForceMode.Force);
+        RigidBod.AddForce(push, ForceMode.Force);
     }
 
     public void PlaySound()
