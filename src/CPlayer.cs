@@ -91,18 +91,18 @@ public class CPlayer : CPushable
 
     public void PlayDeath()
     {
-        int fkYou = UnityEngine.Random.Range(0, 3);
-        Debug.Log("Random grunt" + fkYou);
+        int nDeath = UnityEngine.Random.Range(0, 3);
+        Debug.Log("Random grunt" + nDeath);
 
-        if (fkYou == 0)
+        if (nDeath == 0)
         {
             m_ASource.clip = m_Death;
         }
-        if (fkYou == 1)
+        if (nDeath == 1)
         {
             m_ASource.clip = m_Death2;
         }
-        if (fkYou == 2)
+        if (nDeath == 2)
         {
             m_ASource.clip = m_Death3;
         }
@@ -113,7 +113,7 @@ public class CPlayer : CPushable
 
     void PlayRandomGrunt()
     {
-        int xCalc = UnityEngine.Random.Range(0, 4);
+        int nGrunt = UnityEngine.Random.Range(0, 4);
 
         Debug.Log("PLAY GRUNT");
         if (m_ASource.isPlaying == true)
@@ -123,19 +123,19 @@ public class CPlayer : CPushable
 
         Debug.Log("PLAY GRUNT2");
 
-        if (xCalc == 0)
+        if (nGrunt == 0)
         {
             m_ASource.clip = m_Grunt;
         }
-        if (xCalc == 1)
+        if (nGrunt == 1)
         {
             m_ASource.clip = m_Grunt2;
         }
-        if (xCalc == 2)
+        if (nGrunt == 2)
         {
             m_ASource.clip = m_Grunt3;
         }
-        if (xCalc == 3)
+        if (nGrunt == 3)
         {
             m_ASource.clip = m_Grunt4;
         }
@@ -151,13 +151,13 @@ public class CPlayer : CPushable
         m_fInputCoolDown += Time.deltaTime;
 	}
 
-    public override void Pushed(Vector3 m_Location, float strength)
+    public override void Pushed(Vector3 location, float strength)
     {
-        m_Location.y = transform.position.y;
-        Vector3 m_MagnitudeY = transform.position - m_Location;
-        m_MagnitudeY.Normalize();
-        m_MagnitudeY = m_MagnitudeY * strength;
-        RigidBod.AddForce(m_MagnitudeY, ForceMode.VelocityChange);
+        location.y = transform.position.y;
+        Vector3 push = transform.position - location;
+        push.Normalize();
+        push = push * strength;
+        RigidBod.AddForce(push, ForceMode.VelocityChange);
         PlaySound();
     }
 
