@@ -31,9 +31,9 @@ public class CCameraMove : MonoBehaviour
     {
         transform.position = m_vStart;
 
-        Vector3 fk = Conts.size;
-        fk.z = BoxStart;
-        Conts.size = fk;
+        Vector3 vSize = Conts.size;
+        vSize.z = BoxStart;
+        Conts.size = vSize;
 
         Pause();
     }
@@ -57,8 +57,8 @@ public class CCameraMove : MonoBehaviour
     {
         transform.position = Vector3.MoveTowards(transform.position, m_vEnd, m_fSpeed * Time.deltaTime);
 
-        Vector3 fk = Conts.size;
-        fk.z = Mathf.MoveTowards(fk.z, BoxEnd, m_fSpeed * Time.deltaTime);
-        Conts.size = fk;
+        Vector3 vSize = Conts.size;
+        vSize.z = Mathf.MoveTowards(vSize.z, BoxEnd, m_fSpeed * Time.deltaTime);
+        Conts.size = vSize;
     }
 }

@@ -19,10 +19,10 @@ public class CScreenPush : MonoBehaviour
 
     void OnTriggerEnter(Collider collision)
     {
-        CPlayer isPlayer = collision.gameObject.GetComponent<CPlayer>();
+        CPlayer player = collision.gameObject.GetComponent<CPlayer>();
 
         //Dont body block if theres no player
-        if (isPlayer == null)
+        if (player == null)
         {
             return;
         }
